@@ -218,7 +218,7 @@ namespace VerticalBargraphControl {
         public virtual void OnCurrentValueChanged(DependencyPropertyChangedEventArgs e) {
             if (CurrentValue > MaxValue) {
                 CurrentValue = MaxValue;
-            } else if (CurrentValue < MinValue) {
+            } else if (CurrentValue < MinValue && MinValue <= MaxValue) {
                 CurrentValue = MinValue;
             }
 
