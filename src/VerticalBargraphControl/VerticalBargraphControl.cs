@@ -278,7 +278,6 @@ namespace VerticalBargraphControl {
 
             double majorStepHeight = availableHeight / MajorTicksCount;
             double maxValue = MaxValue;
-            double mixValue = MinValue;
             majorStep = Math.Round(majorStep, 5);
 
 
@@ -297,11 +296,6 @@ namespace VerticalBargraphControl {
 
                 TransformGroup tickTransform = new TransformGroup();
                 TranslateTransform vTrasform = new TranslateTransform {X = 48, Y = topMargin - 1 + i * majorStepHeight};
-
-                TranslateTransform trasform = new TranslateTransform {
-                    X = 0,
-                    Y = i * majorStepHeight - 15
-                };
 
 
                 Border valueBrd = new Border();
