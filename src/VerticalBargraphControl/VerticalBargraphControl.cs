@@ -295,7 +295,7 @@ namespace VerticalBargraphControl {
                 tickPartRec.Fill = new SolidColorBrush(MajorTickColor);
 
                 TransformGroup tickTransform = new TransformGroup();
-                TranslateTransform vTrasform = new TranslateTransform {X = 48, Y = topMargin - 1 + i * majorStepHeight};
+                TranslateTransform vTransform = new TranslateTransform {X = 48, Y = topMargin - 1 + i * majorStepHeight};
 
 
                 Border valueBrd = new Border();
@@ -317,11 +317,11 @@ namespace VerticalBargraphControl {
 
               
 
-                tickTransform.Children.Add(vTrasform);
+                tickTransform.Children.Add(vTransform);
                 tickPartRec.RenderTransform = tickTransform;
 
                 valueBrd.RenderTransform =
-                    new TranslateTransform(-5, vTrasform.Y - (valueBrd.Height / 2));
+                    new TranslateTransform(-5, vTransform.Y - (valueBrd.Height / 2));
 
 
                 scaleGrid.Children.Add(tickPartRec);
@@ -338,9 +338,9 @@ namespace VerticalBargraphControl {
                     minorTickPartRec.Width = 13;
                     minorTickPartRec.Fill = new SolidColorBrush(MinorTickColor);
 
-                    TranslateTransform vMinorTrasform = new TranslateTransform(54, vTrasform.Y + (minorStep * j));
+                    TranslateTransform vMinorTransform = new TranslateTransform(54, vTransform.Y + (minorStep * j));
 
-                    minorTickPartRec.RenderTransform = vMinorTrasform;
+                    minorTickPartRec.RenderTransform = vMinorTransform;
 
 
                     scaleGrid.Children.Add(minorTickPartRec);
