@@ -188,13 +188,13 @@ namespace VerticalBargraphControl {
         }
 
         private static void OnImportantPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
-            VerticalBargraphControl otherControl = d as VerticalBargraphControl;
-            otherControl.OnImportantChanged(e);
+            VerticalBargraphControl bargraph = d as VerticalBargraphControl;
+            bargraph.OnImportantChanged(e);
         }
 
         private static void OnCurrentValuePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
-            VerticalBargraphControl otherControl = d as VerticalBargraphControl;
-            otherControl.OnCurrentValueChanged(e);
+            VerticalBargraphControl bargraph = d as VerticalBargraphControl;
+            bargraph.OnCurrentValueChanged(e);
         }
 
         public virtual void OnImportantChanged(DependencyPropertyChangedEventArgs e) {
